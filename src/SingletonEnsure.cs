@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class SingletonEnsure : MonoBehaviour {
+
+	// Use this for initialization
+	void Awake () {
+
+		SingletonMonoBehaviour.Ensure();
+
+
+	}
+}
