@@ -95,10 +95,9 @@ public class FPCommonUtil : ScriptableObject {
 	
 	public static string GetString(byte[] bytes) 
 	{
-		// An odd trailing byte is dropped by the divide, but it is still copied as half of a char
-		// past the array end.
+		// An odd trailing byte is dropped: only the bytes the array holds are copied.
 		char[] chars = new char[bytes.Length / sizeof(char)];
-		System.Buffer.BlockCopy (bytes, 0, chars, 0, bytes.Length);
+		System.Buffer.BlockCopy (bytes, 0, chars, 0, chars.Length * sizeof(char));
 		return new string(chars);
 	}
 	

@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using KHD;
+using TORVONO;
 using Tapdaq;
 
 /// <summary>

@@ -24,7 +24,7 @@ public class FPLevelDisplay : MonoBehaviour {
 		// shouldUnlock is forced false just above, so the unlock branch below is never taken from
 		// Start.
 		levelData = FPSceneManager.GetLevelDataByIndex(levelIndex);
-		if (shouldUnlock && levelData.status == FPLevelStatus.LOCKED) {
+		if (shouldUnlock && levelData.status == FPLevelData.FPStageStatus.Locked) {
 			levelData.Unlock();
 			isReady = false;
 		}
@@ -41,7 +41,7 @@ public class FPLevelDisplay : MonoBehaviour {
 	}
 
 	void UpdateDisplay() {
-		if (levelData.status == FPLevelStatus.LOCKED) {
+		if (levelData.status == FPLevelData.FPStageStatus.Locked) {
 			UpdateDisplayLocked();
 		} else {
 			UpdateDisplayUnlocked();

@@ -85,7 +85,7 @@ public class FPNoAdsBtn : MonoBehaviour {
 	public void RemoveAds ()
 	{
 		Debug.Log ("remove ads");
-		KHD.FlurryAnalytics.Instance.LogEvent ("Remove Ads");
+		TORVONO.FlurryAnalytics.Instance.LogEvent ("Remove Ads");
 		FPProgressManager.singleton.RemoveAds ();
 		// The collider is disabled at once to block a second press. The sprite is faded only by
 		// Update, once PurchasedNoAds is reported.

@@ -1,6 +1,6 @@
 using UnityEngine;
 using Priretro.Ads;
-using KHD;
+using TORVONO;
 
 /// <summary>
 /// Handles pop-up buttons and the reward-video result. The refill tag refills the spawner and the

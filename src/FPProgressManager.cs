@@ -2,8 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-using TouchScript.Gestures.TransformGestures;
-using KHD;
+using TORVONO;
 using I2.Loc;
 using Priretro.Ads;
 using Prime31;

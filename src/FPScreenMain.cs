@@ -1,8 +1,7 @@
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 
 
-using KHD;
+using TORVONO;
 
 public class FPScreenMain : MonoBehaviour {
 	

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using KHD;
+using TORVONO;
 using Priretro.Ads;
 
 public class FPScreenSelectLevel : MonoBehaviour {
@@ -59,7 +59,7 @@ public class FPScreenSelectLevel : MonoBehaviour {
 			return;
 		}
 		
-		if (levelData.status == FPLevelData.Status.LOCKED) {
+		if (levelData.status == FPLevelData.FPStageStatus.Locked) {
 			return;
 		}
 		

@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
-using TouchScript.Behaviors;
-using TouchScript.Gestures;
-using KHD;
+using TORVONO;
 
 public class FPSpawnerView : MonoBehaviour
 {
