@@ -50,6 +50,7 @@ public class FPBallHitHazard : MonoBehaviour {
 	}
 
 	private void PlaySFXBounce() {
+		SoundManager.PlaySFX(clipBounce);
 	}
 
 	void OnCollisionExit2D(Collision2D collision) {

@@ -19,6 +19,10 @@ public class FPBallTimeOut : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
+		currentTime += Time.deltaTime;
+		if (currentTime > timeout) {
+			CheckIfShouldDespawn();
+		}
 	}
 
 	void CheckIfShouldDespawn() {

@@ -375,19 +375,18 @@ public class FPLevelManager : MonoBehaviour {
 		SoundManager.PlaySFX(sfxStar);
 	}
 
-	/// <summary>
-	/// Only loads the clip; nothing here plays it.
-	/// </summary>
 	void PlaySFXWin() {
 		if (sfxWin == null) {
 			sfxWin = SoundManager.LoadFromGroup("levelWin");
 		}
+		
+		SoundManager.PlaySFX(sfxWin);
 	}
 
 	float pitch = 1f;
 	
 	/// <summary>
-	/// Only loads the clip and clamps pitch at 4; nothing here plays it or changes pitch.
+	/// Clamps pitch at 4; nothing here changes pitch or applies it.
 	/// </summary>
 	void PlaySFXBallEnterGoal() {
 		if (sfxGoal == null) {
@@ -397,6 +396,8 @@ public class FPLevelManager : MonoBehaviour {
 		if (pitch > 4f) {
 			pitch = 4f;
 		}
+		
+		SoundManager.PlaySFX(sfxGoal);
 	}
 	
 	public void EnterAnimationCompleted() {

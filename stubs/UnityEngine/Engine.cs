@@ -283,6 +283,23 @@ namespace UnityEngine {
 			}
 		}
 
+		/// <summary>
+		/// The engine's serializer never leaves a serialized list or array null.
+		/// </summary>
+		internal static void FillSerializedCollections(Component c) {
+			foreach (FieldInfo field in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) {
+				bool serialized = field.IsPublic || field.IsDefined(typeof(SerializeField), false);
+				if (!serialized || field.IsInitOnly || field.GetValue(c) != null) {
+					continue;
+				}
+				if (field.FieldType.IsArray) {
+					field.SetValue(c, Array.CreateInstance(field.FieldType.GetElementType(), 0));
+				} else if (field.FieldType.IsGenericType && field.FieldType.GetGenericTypeDefinition() == typeof(List<>)) {
+					field.SetValue(c, Activator.CreateInstance(field.FieldType));
+				}
+			}
+		}
+
 		static object Remap(object value, Dictionary<Object, Object> map) {
 			Object reference = value as Object;
 			if (!ReferenceEquals(reference, null)) {

@@ -180,6 +180,7 @@ namespace UnityEngine {
 
 		public Component AddComponent(Type type) {
 			Component c = (Component)Activator.CreateInstance(type);
+			Engine.FillSerializedCollections(c);
 			c.go = this;
 			components.Add(c);
 			MonoBehaviour b = c as MonoBehaviour;

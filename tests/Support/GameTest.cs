@@ -57,7 +57,8 @@ public abstract class GameTest : IDisposable {
 	}
 
 	protected static void AssertNoErrors() {
-		Assert.Empty(Player.log.Where(line => line.type == "Error" || line.type == "Exception").Select(line => line.message));
+		string[] errors = Player.log.Where(line => line.type == "Error" || line.type == "Exception").Select(line => line.message).ToArray();
+		Assert.True(errors.Length == 0, string.Join("\n", errors));
 	}
 
 	protected static bool Logged(string text) {
