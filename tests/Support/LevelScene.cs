@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Holoville.HOTween;
 using StandIn;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -23,6 +24,7 @@ public class LevelScene {
 	public BoxCollider loseButton;
 	public GameObject hazard;
 	public List<GameObject> spawned = new List<GameObject>();
+	List<Transform> tweenTargets = new List<Transform>();
 
 	int maxSpawn;
 	int minBallComplete;
@@ -184,6 +186,25 @@ public class LevelScene {
 		button.enabled = false;
 		list.Add(button);
 		return button;
+	}
+
+	/// <summary>
+	/// A scene tween with this id, moving its own target up by one unit.
+	/// </summary>
+	public Transform Tween(string id) {
+		Transform target = new GameObject(id).transform;
+		HOTween.To(target, 0.1f, new TweenParms().Prop("localPosition", new Vector3(0f, 1f, 0f)).Id(id));
+		tweenTargets.Add(target);
+		return target;
+	}
+
+	/// <summary>
+	/// Puts the tweens' targets back down, so a target found up again was moved by a restart.
+	/// </summary>
+	public void RewindTweens() {
+		foreach (Transform target in tweenTargets) {
+			target.localPosition = Vector3.zero;
+		}
 	}
 
 	/// <summary>
