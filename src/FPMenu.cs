@@ -323,6 +323,7 @@ public class FPMenu : BaseBehavior {
 
 	public void displayBuyWindow()
 	{
+		buyWindow.SetActive (true);
 	}
 
 	/// <summary>
