@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 using Prime31;
 
 /// <summary>
@@ -15,6 +16,8 @@ public class FPCardDisplayRestorePurchase : FPCardDisplay {
 		NotBought,
 	}
 	
+	public const string removeAdsSku = "com.callazo.bouncefillandroid.removeads";
+
 	private RestoreStatus restoreStatus;
 	public tk2dTextMesh statusText;
 	public GameObject restoreBtn;
@@ -42,12 +45,23 @@ public class FPCardDisplayRestorePurchase : FPCardDisplay {
 	}
 	
 	public override void Awake () {
-		
+		GoogleIABManager.queryInventorySucceededEvent += queryInventorySucceededEvent;
+		GoogleIABManager.queryInventoryFailedEvent += queryInventoryFailedEvent;
 		base.Awake();
 	}
 	
 	private void OnDestroy()
 	{
+		GoogleIABManager.queryInventorySucceededEvent -= queryInventorySucceededEvent;
+		GoogleIABManager.queryInventoryFailedEvent -= queryInventoryFailedEvent;
+	}
+	
+	void queryInventorySucceededEvent(List<GooglePurchase> purchases, List<GoogleSkuInfo> skus) {
+		OnRestoreDone(purchases.Exists(purchase => purchase.productId == removeAdsSku));
+	}
+	
+	void queryInventoryFailedEvent(string error) {
+		OnRestoreDone(false);
 	}
 	
 	/// <summary>
@@ -68,7 +82,7 @@ public class FPCardDisplayRestorePurchase : FPCardDisplay {
 
 	
 	/// <summary>
-	/// Shows the connecting text at once, before any result arrives.
+	/// Shows the connecting text at once, then asks billing for the remove-ads purchase.
 	/// </summary>
 	public void Restore()
 	{
@@ -76,6 +90,7 @@ public class FPCardDisplayRestorePurchase : FPCardDisplay {
 		restoreStatus = RestoreStatus.Connecting;
 		
 		UpdateDisplay(true);
+		GoogleIAB.queryInventory(new string[] { removeAdsSku });
 	}
 	
 	private void UpdateDisplay(bool allowShow = true)

@@ -427,12 +427,16 @@ public class FPProgressManager : SingletonMonoBehaviour<FPProgressManager> {
 			if(!isAdInit)
 				return;
 		}
+		if (AdsController.instance != null)
+			AdsController.instance.ShowBannerBottom();
 	}
 	
 	public void HideAdBanner(){
 		isAdBannerShowingBtm = false;
 		isAdBannerShowingTop = false;
 		shouldShowBanner = false;
+		if (AdsController.instance != null)
+			AdsController.instance.HideBanner();
 	}
 	
 	void OnApplicationPause(bool pauseStatus) {
@@ -451,6 +455,8 @@ public class FPProgressManager : SingletonMonoBehaviour<FPProgressManager> {
         {
         return;
         }
+        if (AdsController.instance != null)
+            AdsController.instance.showMainMenuInterstitial();
     }
 
     void OnEnable() {
