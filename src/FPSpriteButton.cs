@@ -66,6 +66,7 @@ public class FPSpriteButton : MonoBehaviour {
         EasyTouch.On_TouchStart += HandleOn_TouchStart;
         EasyTouch.On_TouchDown += HandleOn_TouchDown;
 		EasyTouch.On_TouchUp += HandleOn_TouchUp;
+		EasyTouch.On_SimpleTap  += HandleOn_SimpleTap;
 		
 	}
 
@@ -84,11 +85,9 @@ public class FPSpriteButton : MonoBehaviour {
 		EasyTouch.On_TouchStart -= HandleOn_TouchStart;
 		EasyTouch.On_TouchDown -= HandleOn_TouchDown;
 		EasyTouch.On_TouchUp -= HandleOn_TouchUp;
+		EasyTouch.On_SimpleTap  -= HandleOn_SimpleTap;
 	}
 	
-	/// <summary>
-	/// A press begins only when a touch starts inside the circle collider.
-	/// </summary>
 	void HandleOn_TouchStart(Gesture gesture)
 	{
 		
@@ -97,6 +96,18 @@ public class FPSpriteButton : MonoBehaviour {
 			return;
 		}
 		
+		Vector3 touchPos = new Vector3(gesture.position.x, gesture.position.y, transform.position.z);
+		touchPos = FPCommonUtil.ScreenPixelToWorldPoint(touchPos); 
+		touchPos.x -= sizeScreenRes.x/2;
+		touchPos.y -= sizeScreenRes.y/2;
+		
+	}
+	
+	/// <summary>
+	/// A press begins only when a tap lands inside the circle collider.
+	/// </summary>
+	void HandleOn_SimpleTap(Gesture gesture)
+	{
 		Vector3 touchPos = new Vector3(gesture.position.x, gesture.position.y, transform.position.z);
 		touchPos = FPCommonUtil.ScreenPixelToWorldPoint(touchPos); 
 		touchPos.x -= sizeScreenRes.x/2;

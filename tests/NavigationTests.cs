@@ -32,25 +32,26 @@ public class NavigationTests : GameTest {
 	}
 
 	[Fact]
-	public void SpriteButtonGrowsWhileHeldAndSendsOnlyWhenReleasedInside() {
+	public void SpriteButtonGrowsOnATapAndSendsOnlyWhenReleasedInside() {
 		Boot();
 		MenuScenes.Scripts<FPCardsDisplayShowTutorial>();
 		tk2dSprite sprite = MenuScenes.Button("Help", new Vector2(1, -2), "ShowTutorial").GetComponent<tk2dSprite>();
 		Player.Step();
 
-		Point(new Vector2(1, -2), true);
-		Player.Run(0.04f);
+		Point(new Vector2(1.45f, -2), true);
+		Point(new Vector2(1.6f, -2), false);
+		Player.Run(0.06f);
 		Assert.Equal(1.2f, sprite.scale.x, 3);
-		Point(new Vector2(3, -2), false);
 		Player.Run(1f);
 		Assert.Equal(1f, sprite.scale.x, 3);
 		Assert.False(Logged("PlaySFX click"));
 		Assert.Equal("MainLoading", Active());
 
 		Point(new Vector2(1, -2), true);
-		Player.Run(1f);
-		Point(new Vector2(1.3f, -2.2f), false);
+		Point(new Vector2(1, -2), false);
 		Assert.True(Logged("PlaySFX click"));
+		Player.Run(0.06f);
+		Assert.Equal(1.2f, sprite.scale.x, 3);
 		Player.Run(1f);
 		Assert.Equal(1f, sprite.scale.x, 3);
 		Assert.Equal("LevelTutorialStart", Active());

@@ -119,7 +119,8 @@ public class EasyTouch : MonoBehaviour {
 			if (swiping) {
 				Raise(onSwipeEnd, position);
 			} else if (Time.realtimeSinceStartup - startTime < tapTime) {
-				Raise(onSimpleTap, position);
+				// A tap is where the finger landed; the release that follows is where it lifted.
+				Raise(onSimpleTap, startPosition);
 			}
 			Raise(onTouchUp, position);
 		} else if (!held) {
