@@ -213,14 +213,14 @@ public class AdsTests : GameTest {
 		Assert.True(Logged("Game First Start!"));
 		Assert.False(Logged("Cross Promotion"));
 
-		AdsScenes.Relaunch(saveFolder);
+		Relaunch();
 		Boot();
 		promo = Make<FPCrossPromo>("CrossPromo");
 		Player.Run(2.1f);
 		Assert.True(Logged("Show Cross Promotion"));
 		Assert.False(promo.enabled);
 
-		AdsScenes.Relaunch(saveFolder);
+		Relaunch();
 		Player.OwnProduct(sku);
 		Boot();
 		Make<FPCrossPromo>("CrossPromo");

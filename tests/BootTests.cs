@@ -6,8 +6,7 @@ using Xunit;
 
 public class BootTests : GameTest {
 	static void BootFirstScene() {
-		new GameObject("SingletonEnsure").AddComponent<SingletonEnsure>();
-		new GameObject("FPMainLoading").AddComponent<FPMainLoading>();
+		AdsScenes.BootScene();
 		Player.Run(3f);
 	}
 
@@ -26,9 +25,7 @@ public class BootTests : GameTest {
 		Assert.Equal("Main", SceneManager.GetActiveScene().name);
 		AssertNoErrors();
 
-		Player.Reset();
-		Player.echo = false;
-		Player.persistentDataPath = saveFolder;
+		Relaunch();
 		BootFirstScene();
 
 		Assert.Equal(2, ES2.Load<int>("sessionCount"));

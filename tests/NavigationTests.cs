@@ -15,22 +15,6 @@ public class NavigationTests : GameTest {
 		return Player.log.Count(line => line.message == "StartLevelTransition1");
 	}
 
-	/// <summary>
-	/// The pointer at a world point of the tk2d camera's view, held or not, for one frame.
-	/// </summary>
-	static void Point(Vector2 world, bool down) {
-		Rect extents = tk2dCamera.Instance.ScreenExtents;
-		Player.pointer = new Vector2((world.x - extents.x) * 100f, (world.y - extents.y) * 100f);
-		Player.pointerDown = down;
-		Player.Step();
-	}
-
-	static void Swipe(float dx) {
-		Point(new Vector2(0, 0), true);
-		Point(new Vector2(dx, 0), true);
-		Point(new Vector2(dx, 0), false);
-	}
-
 	[Fact]
 	public void SpriteButtonGrowsOnATapAndSendsOnlyWhenReleasedInside() {
 		Boot();
@@ -157,8 +141,8 @@ public class NavigationTests : GameTest {
 		Assert.Equal("3/45", third.textStarsRequired.text);
 		Assert.Equal("3/30", control.displayPacks[0].textStarsEarned.text);
 
-		Swipe(-1);
-		Swipe(-1);
+		Swipe(-100);
+		Swipe(-100);
 		Player.Run(0.7f);
 		Assert.Equal(4, control.currentPackIndex);
 		Tap(new Vector2(0, -2));
@@ -166,9 +150,9 @@ public class NavigationTests : GameTest {
 		Assert.Equal("Main_Packs_Select", Active());
 		Assert.Equal(999, ES2.Load<int>("totalCoins"));
 
-		Swipe(1);
-		Swipe(1);
-		Swipe(1);
+		Swipe(100);
+		Swipe(100);
+		Swipe(100);
 		Player.Run(0.7f);
 		Assert.Equal(1, control.currentPackIndex);
 		Assert.Equal(-8f, control.transform.localPosition.x, 3);

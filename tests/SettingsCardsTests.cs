@@ -28,16 +28,6 @@ public class SettingsCardsTests : GameTest {
 		return card;
 	}
 
-	static void Swipe(float dx) {
-		Player.pointer = new Vector2(320, 480);
-		Player.pointerDown = true;
-		Player.Step();
-		Player.pointer = new Vector2(320 + dx, 480);
-		Player.Step();
-		Player.pointerDown = false;
-		Player.Step();
-	}
-
 	[Fact]
 	public void LanguagePickerCyclesWithWrapAndSetLangSavesReloadsMainAndLastsToTheNextBoot() {
 		Boot();
@@ -60,7 +50,7 @@ public class SettingsCardsTests : GameTest {
 		Assert.Equal("Chinese (Chinese)", ES2.Load<string>("prefLang"));
 		Assert.Equal("恢复失败。", ScriptLocalization.TextRestoreFailed);
 
-		AdsScenes.Relaunch(saveFolder);
+		Relaunch();
 		Boot();
 		card = Make<FPCardDisplayChangeLanguage>("CardLanguage");
 		label = card.textLanguage = card.Add<tk2dTextMesh>();

@@ -35,13 +35,7 @@ namespace TORVONO {
 		}
 
 		public void EndTimedEvent (string eventName, Dictionary<string, string> parameters = null) {
-			string text = "FlurryAnalytics EndTimedEvent " + eventName;
-			if (parameters != null) {
-				foreach (KeyValuePair<string, string> parameter in parameters) {
-					text += " " + parameter.Key + "=" + parameter.Value;
-				}
-			}
-			Debug.Log(text);
+			Debug.Log("FlurryAnalytics EndTimedEvent " + eventName);
 		}
 	}
 }

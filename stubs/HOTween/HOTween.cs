@@ -56,7 +56,7 @@ namespace Holoville.HOTween {
 		/// </summary>
 		public static UpdateType defUpdateType;
 
-		static List<Tweener> tweens;
+		static List<Tweener> tweens = new List<Tweener>();
 		static TweenDriver driver;
 
 		public static Tweener To (object target, float duration, TweenParms parms) {
@@ -85,7 +85,7 @@ namespace Holoville.HOTween {
 		/// </summary>
 		public static List<IHOTweenComponent> GetTweensById (string id, bool includeNested) {
 			List<IHOTweenComponent> found = new List<IHOTweenComponent>();
-			foreach (Tweener tweener in Tweens) {
+			foreach (Tweener tweener in tweens) {
 				if (tweener.id == id && !tweener.IsTargetDestroyed()) {
 					found.Add(tweener);
 				}
@@ -93,18 +93,9 @@ namespace Holoville.HOTween {
 			return found;
 		}
 
-		static List<Tweener> Tweens {
-			get {
-				if (tweens == null) {
-					tweens = new List<Tweener>();
-				}
-				return tweens;
-			}
-		}
-
 		internal static void Add (Tweener tweener) {
-			if (!Tweens.Contains(tweener)) {
-				Tweens.Add(tweener);
+			if (!tweens.Contains(tweener)) {
+				tweens.Add(tweener);
 			}
 			if (driver == null) {
 				GameObject go = new GameObject("HOTween");
@@ -118,7 +109,7 @@ namespace Holoville.HOTween {
 		/// whose target was destroyed.
 		/// </summary>
 		internal static void Advance (UpdateType updateType, float deltaTime) {
-			foreach (Tweener tweener in Tweens.ToArray()) {
+			foreach (Tweener tweener in tweens.ToArray()) {
 				if (tweener.IsTargetDestroyed()) {
 					tweens.Remove(tweener);
 				} else if (tweener.updateType == updateType && !tweener.complete) {

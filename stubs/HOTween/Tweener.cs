@@ -140,11 +140,9 @@ namespace Holoville.HOTween {
 				return (Vector2)a + ((Vector2)b - (Vector2)a) * t;
 			}
 			if (a is Vector3) {
-				return (Vector3)a + ((Vector3)b - (Vector3)a) * t;
+				return Vector3.Lerp((Vector3)a, (Vector3)b, t);
 			}
-			Color x = (Color)a;
-			Color y = (Color)b;
-			return new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t);
+			return Color.Lerp((Color)a, (Color)b, t);
 		}
 	}
 

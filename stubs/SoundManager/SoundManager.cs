@@ -17,7 +17,7 @@ public static class SoundManager {
 	}
 
 	public static void PlaySFX (AudioClip clip, float volume) {
-		Debug.Log("PlaySFX " + clip.name);
+		PlaySFX(clip);
 	}
 
 	public static bool IsMuted () {

@@ -41,37 +41,28 @@ namespace Tapdaq {
 
 	public static class AdManager {
 
-		static List<string> readyTags;
-
-		static List<string> ReadyTags {
-			get {
-				if (readyTags == null) {
-					readyTags = new List<string>();
-				}
-				return readyTags;
-			}
-		}
+		static List<string> readyTags = new List<string>();
 
 		public static void Init () {
 			TDCallbacks.RaiseConfigLoaded();
 		}
 
 		public static void LoadInterstitial (string tag) {
-			if (!ReadyTags.Contains(tag)) {
-				ReadyTags.Add(tag);
+			if (!readyTags.Contains(tag)) {
+				readyTags.Add(tag);
 			}
 			TDCallbacks.RaiseAdAvailable(new TDAdEvent("INTERSTITIAL", tag));
 		}
 
 		public static bool IsInterstitialReady (string tag) {
-			return ReadyTags.Contains(tag);
+			return readyTags.Contains(tag);
 		}
 
 		/// <summary>
 		/// A ready interstitial is shown and closed at once; it must be loaded again to show again.
 		/// </summary>
 		public static void ShowInterstitial (string tag) {
-			if (ReadyTags.Remove(tag)) {
+			if (readyTags.Remove(tag)) {
 				TDCallbacks.RaiseAdClosed(new TDAdEvent("INTERSTITIAL", tag));
 			}
 		}

@@ -225,7 +225,6 @@ namespace UnityEngine {
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			GameObject copy = CopyTree(source, null, map);
 			copy.name = source.name + "(Clone)";
-			copy.building = true;
 			foreach (KeyValuePair<Object, Object> pair in map.ToList()) {
 				if (pair.Key is Component && !(pair.Key is Transform)) {
 					CopyFields(pair.Key, pair.Value, map);

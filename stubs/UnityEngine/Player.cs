@@ -14,10 +14,6 @@ namespace StandIn {
 		public class LogLine {
 			public string type;
 			public string message;
-
-			public override string ToString() {
-				return type + ": " + message;
-			}
 		}
 
 		/// <summary>

@@ -12,15 +12,10 @@ public class tk2dCamera : MonoBehaviour {
 	tk2dCameraResolutionOverride currentResolutionOverride = new tk2dCameraResolutionOverride();
 
 	/// <summary>
-	/// The scene's camera: the last one that woke, or null once it has been destroyed.
+	/// The scene's camera: the last one that woke.
 	/// </summary>
 	public static tk2dCamera Instance {
-		get {
-			if (instance == null) {
-				return null;
-			}
-			return instance;
-		}
+		get { return instance; }
 	}
 
 	public tk2dCameraResolutionOverride CurrentResolutionOverride {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using StandIn;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Priretro.Ads;
@@ -25,15 +24,6 @@ public static class AdsScenes {
 	public static void BootScene() {
 		new GameObject("SingletonEnsure").AddComponent<SingletonEnsure>();
 		new GameObject("FPMainLoading").AddComponent<FPMainLoading>();
-	}
-
-	/// <summary>
-	/// A new start of the game over the same saves.
-	/// </summary>
-	public static void Relaunch(string saveFolder) {
-		Player.Reset();
-		Player.echo = false;
-		Player.persistentDataPath = saveFolder;
 	}
 
 	/// <summary>

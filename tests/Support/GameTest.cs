@@ -14,6 +14,13 @@ public abstract class GameTest : IDisposable {
 	protected readonly string saveFolder = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 
 	protected GameTest() {
+		Relaunch();
+	}
+
+	/// <summary>
+	/// A new start of the game over the same saves.
+	/// </summary>
+	protected void Relaunch() {
 		Player.Reset();
 		Player.echo = false;
 		Player.persistentDataPath = saveFolder;
@@ -45,12 +52,31 @@ public abstract class GameTest : IDisposable {
 	}
 
 	/// <summary>
+	/// The pointer at a world point of the tk2d camera's view, held or not, for one frame.
+	/// </summary>
+	protected static void Point(Vector2 world, bool down) {
+		Rect extents = tk2dCamera.Instance.ScreenExtents;
+		Player.pointer = new Vector2((world.x - extents.x) * 100f, (world.y - extents.y) * 100f);
+		Player.pointerDown = down;
+		Player.Step();
+	}
+
+	/// <summary>
 	/// A press and release at a world point of the tk2d camera's view.
 	/// </summary>
 	protected static void Tap(Vector2 world) {
-		Rect extents = tk2dCamera.Instance.ScreenExtents;
-		Player.pointer = new Vector2((world.x - extents.x) * 100f, (world.y - extents.y) * 100f);
+		Point(world, true);
+		Point(world, false);
+	}
+
+	/// <summary>
+	/// A press at the screen's centre that moves sideways by dx pixels, then lifts.
+	/// </summary>
+	protected static void Swipe(float dx) {
+		Player.pointer = new Vector2(320, 480);
 		Player.pointerDown = true;
+		Player.Step();
+		Player.pointer = new Vector2(320 + dx, 480);
 		Player.Step();
 		Player.pointerDown = false;
 		Player.Step();
