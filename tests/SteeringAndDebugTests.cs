@@ -45,6 +45,10 @@ public class SteeringAndDebugTests : GameTest {
 		new GameObject("DebugBack").AddComponent<FPDebugBack>();
 		Click(30f, 85f);
 		Assert.Equal("DebugLevelSelect", SceneManager.GetActiveScene().name);
+
+		Application.LoadLevel("Level51");
+		Player.Step();
+		Assert.Equal("DebugLevelSelect", SceneManager.GetActiveScene().name);
 	}
 
 	[Fact]
@@ -61,6 +65,9 @@ public class SteeringAndDebugTests : GameTest {
 		Player.Run(0.1f);
 
 		Assert.False(editor._updateLevelComplete);
+		Relaunch();
+		Boot();
+		Assert.Equal(FPLevelData.FPStageStatus.Unlocked_Completed, FPSceneManager.GetLevelDataByName("Level01").status);
 		Assert.Equal(3, FPSceneManager.GetLevelDataByName("Level01").StarsAcquired());
 	}
 }

@@ -1,19 +1,26 @@
 using StandIn;
+using Holoville.HOTween;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
 public class TutorialTests : GameTest {
 	[Fact]
-	public void TouchOnTheTutorialStartOpensTheTutorial() {
+	public void TouchesOnTheTutorialStartOpenTheTutorialOnce() {
 		Boot();
 		new GameObject("TutorialStart").AddComponent<FPTutorialStart>();
 		Player.Step();
+		int loads = 0;
+		SceneManager.sceneLoaded += (s, mode) => loads++;
 
-		Player.pointerDown = true;
-		Player.Run(1f);
+		for (int i = 0; i < 4; i++) {
+			Player.pointerDown = i % 2 == 0;
+			Player.Step();
+		}
+		Player.Run(3f);
 
 		Assert.Equal("LevelTutorial", SceneManager.GetActiveScene().name);
+		Assert.Equal(1, loads);
 	}
 
 	[Fact]
@@ -49,6 +56,8 @@ public class TutorialTests : GameTest {
 		runner.btn2 = new GameObject("Exit").AddComponent<BoxCollider>();
 		runner.btn1.enabled = runner.btn2.enabled = false;
 		runnerObject.SetActive(true);
+		Transform overlay = new GameObject("Overlay").transform;
+		HOTween.To(overlay, 0.1f, new TweenParms().Prop("localPosition", new Vector3(0f, 1f, 0f)).Id("EnterTutorialOverlay"));
 
 		Player.Run(3.9f);
 		Assert.Equal(0, spawner.currSpawn);
@@ -56,13 +65,21 @@ public class TutorialTests : GameTest {
 		Assert.True(spawner.currSpawn > 0);
 		Assert.Equal(-runner.fingerAdjustSizeScript.unitSize * Mathf.Cos(-0.785f) * 0.45f, runner.finger.position.x, 2);
 		Assert.Equal(-1.7f, runner.finger.position.y, 2);
+		Assert.Equal(1.5f, runner.finger.localScale.x);
 		Assert.False(FPProgressManager.IsTutorialDone());
+		overlay.localPosition = Vector3.zero;
+		runner.StartTutorial();
 
 		Player.Run(7f);
 
 		Assert.False(spawner.shouldSpawn);
+		Assert.True(runner.finger.position.x < 0f && runner.finger.position.y == 0f);
+		Assert.Equal(new Vector3(0f, 1f, 0f), overlay.localPosition);
 		Assert.True(FPProgressManager.IsTutorialDone());
 		Assert.True(runner.btn1.enabled && runner.btn2.enabled);
+		runner.RestartTutorial();
+		Player.Run(1.5f);
+		Assert.Equal("LevelTutorialStart", SceneManager.GetActiveScene().name);
 		runner.ExitTutorial();
 		Player.Run(1.5f);
 		Assert.Equal("Main", SceneManager.GetActiveScene().name);
