@@ -57,6 +57,10 @@ public class FPAutoAdjust : MonoBehaviour {
 
 	void AnchorLeft()
 	{
+		// Moves to the screen's left edge at mid height; SetPosOffset runs after this, so offsets are
+		// measured from that edge.
+		anchorLeftOffset = tk2dCamera.Instance.ScreenExtents.x;
+		transform.position = new Vector3(anchorLeftOffset, 0, 0);
 	}
 
 	void FitWidth()

@@ -36,6 +36,6 @@ public class FPCollectibleCounterAnimatorHelper : MonoBehaviour {
 			position.x = arrowOffsetX;
 		}
 		
-		thisTransform.transform.localPosition = position;	
+		thisTransform.transform.position = position;	
 	}
 }
