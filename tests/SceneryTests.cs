@@ -1,33 +1,57 @@
 using StandIn;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 public class SceneryTests : GameTest {
-	static T Inactive<T>(string name, Vector3 position) where T : Component {
-		GameObject go = new GameObject(name);
-		go.SetActive(false);
-		go.transform.position = position;
-		return go.AddComponent<T>();
+	/// <summary>
+	/// An inactive scene root, so every piece under it wakes with its fields set.
+	/// </summary>
+	static Transform Scene() {
+		GameObject scene = new GameObject("Scene");
+		scene.SetActive(false);
+		return scene.transform;
+	}
+
+	static Transform At(float x, float y, Transform parent = null) {
+		Transform point = new GameObject("Point").transform;
+		point.position = new Vector3(x, y, 0f);
+		point.parent = parent;
+		return point;
 	}
 
 	[Fact]
-	public void LevelPiecesMoveTilesAndSetBallVelocities() {
-		Rigidbody2D ball = new GameObject("Ball").AddComponent<Rigidbody2D>();
+	public void LevelPiecesMoveTurnAndHoldBodies() {
+		Transform scene = Scene();
+		Rigidbody2D ball = Make<Rigidbody2D>("Ball", parent: scene);
 		ball.gameObject.AddComponent<CircleCollider2D>();
-		FPForceField field = new GameObject("Field").AddComponent<FPForceField>();
+		ball.gameObject.AddComponent<FPHitCeilingKinematic>();
+		FPForceField field = Make<FPForceField>("Field", parent: scene);
 		field.velocityVector = new Vector3(3f, 4f, 0f);
-		FPHitCeilingKinematic ceiling = ball.gameObject.AddComponent<FPHitCeilingKinematic>();
-		FPMovingTile moving = Inactive<FPMovingTile>("Moving", Vector3.zero);
-		moving.wayPoint1 = new GameObject("A") { transform = { position = new Vector3(1f, 0f, 0f) } }.transform;
-		moving.wayPoint2 = new GameObject("B") { transform = { position = new Vector3(-1f, 0f, 0f) } }.transform;
+		Rigidbody2D held = Make<Rigidbody2D>("Held", parent: scene);
+		held.velocity = new Vector2(5f, 5f);
+		held.gameObject.AddComponent<FPLimitVel>();
+		FPMovingTile moving = Make<FPMovingTile>("Moving", parent: scene);
+		moving.wayPoint1 = At(1f, 0f);
+		moving.wayPoint2 = At(-1f, 0f);
 		moving.movingTile = moving.transform;
-		moving.gameObject.AddComponent<Rigidbody2D>().isKinematic = true;
-		moving.gameObject.SetActive(true);
-		FPTileRotate rotating = Inactive<FPTileRotate>("Rotating", new Vector3(1f, 0f, 0f));
-		rotating.rotatePoint = new GameObject("Pivot").transform;
+		FPMovingTileVel lift = Make<FPMovingTileVel>("Lift", parent: scene);
+		lift.wayPoint1 = At(0f, 1f);
+		lift.wayPoint2 = At(0f, -1f);
+		lift.movingTile = lift.transform;
+		lift.gameObject.AddComponent<Rigidbody2D>().gravityScale = 0f;
+		FPTileRotate rotating = Make<FPTileRotate>("Rotating", parent: scene);
+		rotating.transform.position = new Vector3(1f, 0f, 0f);
+		rotating.rotatePoint = At(0f, 0f);
 		rotating.rotateSpeed = 90f;
-		rotating.gameObject.SetActive(true);
+		rotating.gameObject.AddComponent<FPFixRotation>();
+		FPRotateObject spinner = Make<FPRotateObject>("Spinner", parent: scene);
+		spinner.rpmXYZ = new Vector3(5f, 0f, 10f);
+		FPFollowPositionTarget follower = Make<FPFollowPositionTarget>("Follower", parent: scene);
+		follower.target = moving.transform;
+		FPCollectibleCounterAnimatorHelper arrow = Make<FPCollectibleCounterAnimatorHelper>("Arrow", parent: At(3f, 5f, scene));
+		arrow.transform.localPosition = new Vector3(0f, 1f, 0f);
+		arrow.moveY = true;
+		scene.gameObject.SetActive(true);
 		Player.Step();
 
 		field.SendMessage("OnTriggerEnter2D", ball.GetComponent<Collider2D>());
@@ -39,41 +63,71 @@ public class SceneryTests : GameTest {
 		Assert.True(ball.isKinematic);
 		Assert.Equal(Vector2.zero, ball.velocity);
 
-		float left = 0f, right = 0f;
+		float left = 0f, right = 0f, low = 0f, high = 0f;
 		for (int i = 0; i < 48; i++) {
 			Player.Step();
 			left = System.Math.Min(left, moving.transform.position.x);
 			right = System.Math.Max(right, moving.transform.position.x);
+			low = System.Math.Min(low, lift.transform.position.y);
+			high = System.Math.Max(high, lift.transform.position.y);
 		}
 		Assert.Equal(1f, right, 2);
 		Assert.Equal(-1f, left, 2);
+		Assert.Equal(1f, high, 2);
+		Assert.Equal(-1f, low, 2);
+		Assert.Equal(moving.transform.position, follower.transform.position);
 		Assert.Equal(0f, rotating.transform.position.x, 1);
 		Assert.Equal(1f, rotating.transform.position.y, 1);
+		Assert.Equal(Vector3.zero, rotating.transform.eulerAngles);
+		Assert.Equal(30.6f, spinner.transform.eulerAngles.x, 2);
+		Assert.Equal(61.2f, spinner.transform.eulerAngles.z, 2);
+		Assert.Equal(Vector2.zero, held.velocity);
+		Assert.Equal(new Vector3(-2f, 6f, 2f), arrow.transform.position);
 	}
 
 	[Fact]
 	public void LayoutFitsSpritesAndBoundsToTheScreen() {
+		Player.screenWidth = 320;
+		Player.screenHeight = 480;
 		new GameObject("tk2dCamera").AddComponent<tk2dCamera>();
-		FPAutoAdjust adjust = Inactive<FPAutoAdjust>("Strip", Vector3.zero);
-		tk2dSprite strip = adjust.gameObject.AddComponent<tk2dSprite>();
-		adjust.fitWidth = true;
-		adjust.shouldOffsetX = true;
-		adjust.offsetXPercent = 0.25f;
-		adjust.gameObject.SetActive(true);
-		FPBounds bounds = Inactive<FPBounds>("Bounds", Vector3.zero);
+		Transform scene = Scene();
+		FPAutoAdjust strip = Make<FPAutoAdjust>("Strip", parent: scene);
+		tk2dTiledSprite tiled = strip.gameObject.AddComponent<tk2dTiledSprite>();
+		strip.transform.position = new Vector3(5f, 5f, 0f);
+		strip.fitWidth = strip.fitHeight = strip.anchorMidScreen = strip.shouldOffsetX = true;
+		strip.offsetXPercent = 0.25f;
+		FPAutoAdjust panel = Make<FPAutoAdjust>("Panel", parent: scene);
+		tk2dSprite plain = panel.gameObject.AddComponent<tk2dSprite>();
+		panel.transform.position = new Vector3(5f, 5f, 0f);
+		panel.fitWidth = panel.fitHeight = panel.anchorLeftScreen = panel.shouldOffsetY = true;
+		panel.offsetYPercent = 0.5f;
+		FPBounds bounds = Make<FPBounds>("Bounds", parent: scene);
 		bounds.spriteBound = bounds.gameObject.AddComponent<tk2dSprite>();
-		bounds.transformBoundsBtm = new GameObject("Bottom").transform;
-		bounds.transformBoundsTop = new GameObject("Top").transform;
-		bounds.transformBoundsLeft = new GameObject("Left").transform;
-		bounds.transformBoundsRight = new GameObject("Right").transform;
-		bounds.gameObject.SetActive(true);
+		bounds.transformBoundsBtm = At(0f, 0f);
+		bounds.transformBoundsTop = At(0f, 0f);
+		bounds.transformBoundsLeft = At(0f, 0f);
+		bounds.transformBoundsRight = At(0f, 0f);
+		FPMoveByScreenSize mover = Make<FPMoveByScreenSize>("Mover", parent: scene);
+		mover.ignoreX = false;
+		mover.posRelativeToScreen = new Vector3(0.5f, 0.25f, 0f);
+		mover.transform.position = new Vector3(1f, 2f, 3f);
+		scene.gameObject.SetActive(true);
 		Player.Step();
 
-		Assert.Equal(6.4f, strip.scale.x, 3);
-		Assert.Equal(160f, adjust.transform.position.x, 3);
+		Assert.Equal(new Vector3(675f, 960f, 1f), tiled.scale);
+		Assert.Equal(new Vector3(160f, 0f, 0f), strip.transform.position);
+		Assert.Equal(6.4f, plain.scale.x, 3);
+		Assert.Equal(9.6f, plain.scale.y, 3);
+		Assert.Equal(new Vector3(-3.2f, 480f, 0f), panel.transform.position);
 		Assert.Equal(new Vector3(0f, -5.3f, 0f), bounds.transformBoundsBtm.position);
+		Assert.Equal(new Vector3(0f, 5.3f, 0f), bounds.transformBoundsTop.position);
+		Assert.Equal(new Vector3(-3.7f, 0f, 0f), bounds.transformBoundsLeft.position);
 		Assert.Equal(new Vector3(3.7f, 0f, 0f), bounds.transformBoundsRight.position);
 		Assert.Equal(6.4f, bounds.transformBoundsTop.localScale.x, 3);
 		Assert.Equal(9.6f, bounds.transformBoundsLeft.localScale.y, 3);
+		Assert.Equal(new Vector3(320f, 2f, 3f), mover.transform.position);
+		mover.transform.position = Vector3.zero;
+		Player.Step();
+		Assert.Equal(new Vector3(320f, 0f, 0f), mover.transform.position);
 	}
 }
