@@ -69,7 +69,7 @@ public class FPTileAnimationHelper : MonoBehaviour {
 	{
 		// The tween target is the color captured in Setup, before alpha was zeroed.
 		HOTween.To(sprite, duration, "color", originalColor);
-		originalColor.a = 1;
+		originalColor.a = 0;
 		sprite.color = originalColor;
 	}
 

@@ -48,6 +48,20 @@ namespace StandIn {
 			ownedProducts.Add(sku);
 		}
 
+		/// <summary>
+		/// A colour a script set on a material, by property name.
+		/// </summary>
+		public static Color MaterialColor(Material material, string propertyName) {
+			return material.colors[propertyName];
+		}
+
+		/// <summary>
+		/// A float a script set on a material, by property name.
+		/// </summary>
+		public static float MaterialFloat(Material material, string propertyName) {
+			return material.floats[propertyName];
+		}
+
 		public static void Step(float seconds = 0.02f) {
 			Engine.Frame(seconds);
 		}
