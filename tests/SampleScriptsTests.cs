@@ -1,53 +1,111 @@
+using System.Linq;
 using StandIn;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
 public class SampleScriptsTests : GameTest {
+	/// <summary>
+	/// A press and release at a screen point, in pixels.
+	/// </summary>
+	static void Press(float x, float y) {
+		Player.pointer = new Vector2(x, y);
+		Player.pointerDown = true;
+		Player.Step();
+		Player.pointerDown = false;
+		Player.Step();
+	}
+
+	static string Scene() {
+		return SceneManager.GetActiveScene().name;
+	}
+
 	[Fact]
-	public void SampleScriptsReactToButtonsTouchesKeysAndAxes() {
-		Camera camera = new GameObject("Camera") { tag = "MainCamera" }.AddComponent<Camera>();
-		GameObject target = new GameObject("Target");
-		target.AddComponent<CircleCollider2D>();
-		Monster monster = new GameObject("Monster").AddComponent<Monster>();
-		monster.enemy = Player.Prefab("Enemy");
-		EasyJoystick joystick = new GameObject("Joystick").AddComponent<EasyJoystick>();
-		ManualControl control = new GameObject("Control").AddComponent<ManualControl>();
-		control.Joystick = joystick;
-		Player.platform = RuntimePlatform.WindowsPlayer;
-		Player.axes["Horizontal"] = 0.5f;
-		Bullet bullet = new GameObject("Bullet").AddComponent<Bullet>();
-
-		Player.pointer = new Vector2(320f, 480f);
-		Player.pointerDown = true;
+	public void ExitButtonLoadsTheMenuOnAnyReleaseOnlyWhileEnabled() {
+		ExitButton exit = Make<ExitButton>("Exit");
+		Make<EasyButton>("Button").rect = new Rect(0f, 0f, 100f, 100f);
+		exit.enabled = false;
+		Object.Destroy(Make<ExitButton>("Gone").gameObject);
 		Player.Step();
-		Player.pointerDown = false;
-		Player.Run(1f);
+		Press(50f, 50f);
+		Assert.NotEqual("StartMenu", Scene());
 
+		exit.enabled = true;
+		Press(50f, 50f);
+		Assert.Equal("StartMenu", Scene());
+	}
+
+	[Fact]
+	public void MonsterSwapsATouchedObjectForOneEnemyAtTheTop() {
+		Make<Camera>("Camera", "MainCamera");
+		GameObject target = Make<CircleCollider2D>("Target").gameObject;
+		Make<Monster>("Monster").enemy = Player.Prefab("Enemy");
+		Press(5f, 5f);
+		Assert.True(target != null);
+		Assert.Null(GameObject.Find("Enemy(Clone)"));
+
+		Press(320f, 480f);
 		Assert.True(target == null);
-		Assert.NotNull(GameObject.Find("Enemy(Clone)"));
-		Assert.False(joystick.visible);
-		Assert.Equal(new Vector2(0.5f, 0f), joystick.JoystickAxis);
-		Assert.InRange(bullet.transform.position.z, 0.8f, 0.83f);
-		Player.Run(1.1f);
+		Transform enemy = Assert.Single(Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>(), t => t.name == "Enemy(Clone)");
+		Assert.Equal(5f, enemy.position.y, 3);
+		Assert.InRange(enemy.position.x, -3.34f, 3.34f);
+		AssertNoErrors();
+	}
+
+	[Fact]
+	public void BulletFliesAlongZThenExpiresAfterTwoRealSeconds() {
+		Transform bullet = Make<Bullet>("Bullet").transform;
+		Player.Run(1f);
+		Assert.Equal(0.8f, bullet.position.z, 2);
+
+		Time.timeScale = 0f;
+		Player.Run(0.9f);
+		Assert.True(bullet != null);
+		Assert.Equal(0.8f, bullet.position.z, 2);
+		Player.Run(0.2f);
 		Assert.True(bullet == null);
+	}
 
-		new GameObject("Exit").AddComponent<ExitButton>();
-		EasyButton button = new GameObject("Button").AddComponent<EasyButton>();
-		button.rect = new Rect(0f, 0f, 100f, 100f);
-		Player.pointer = new Vector2(50f, 50f);
-		Player.pointerDown = true;
+	[Fact]
+	public void ManualControlFeedsTheKeyboardAxesOnlyInTheWindowsPlayer() {
+		EasyJoystick joystick = Make<EasyJoystick>("Joystick");
+		Make<ManualControl>("Control").Joystick = joystick;
+		Player.axes["Horizontal"] = 0.5f;
+		Player.axes["Vertical"] = -0.25f;
 		Player.Step();
-		Player.pointerDown = false;
-		Player.Step();
-		Assert.Equal("StartMenu", SceneManager.GetActiveScene().name);
+		Assert.True(joystick.visible);
+		Assert.Equal(Vector2.zero, joystick.JoystickAxis);
 
-		tk2dTextMesh label = new GameObject("Label").AddComponent<tk2dTextMesh>();
+		Player.platform = RuntimePlatform.WindowsPlayer;
+		Player.Step();
+		Assert.False(joystick.visible);
+		Assert.Equal(new Vector2(0.5f, -0.25f), joystick.JoystickAxis);
+		Player.axes["Horizontal"] = -1f;
+		Player.Step();
+		Assert.Equal(new Vector2(-1f, -0.25f), joystick.JoystickAxis);
+	}
+
+	[Fact]
+	public void CoinKeysAddAndTakeTenAndLogTheTotal() {
+		Make<test>("Coins");
+		Player.keys.Add("z");
+		Player.Step();
+		Player.keys.Add("x");
+		Player.Step();
+		Assert.Equal(new[] { "20", "10" }, Player.log.Select(line => line.message));
+	}
+
+	[Fact]
+	public void GoToNextShowsTheSceneAndSpaceLoadsTheNextInTheBuildList() {
+		SceneManager.LoadScene("StartMenu");
+		Player.Step();
+		tk2dTextMesh label = Make<tk2dTextMesh>("Label");
 		label.gameObject.AddComponent<GoToNext>();
 		Player.Step();
 		Assert.Equal("StartMenu", label.text);
+
 		Player.keys.Add("space");
 		Player.Step();
-		Assert.Equal(15, SceneManager.GetActiveScene().buildIndex);
+		Assert.Equal("Level01", Scene());
 	}
 }
