@@ -51,7 +51,7 @@ public class FPBGColor : MonoBehaviour {
 		float floatStart = floatOrigin - offsetStart;
 		float floatEnd = floatOrigin + offsetEnd;
 		
-		float resultFloat = Mathf.PingPong(Time.time * floatSpeed, floatEnd - offsetStart) + floatStart;
+		float resultFloat = Mathf.PingPong(Time.time * floatSpeed, floatEnd - floatStart) + floatStart;
 		
 		return resultFloat;
 	}

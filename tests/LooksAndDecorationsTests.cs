@@ -127,6 +127,8 @@ public class LooksAndDecorationsTests : GameTest {
 		Assert.Equal(0.8f + Time.time, Player.MaterialFloat(moving, "_Range"), 4);
 		Assert.Equal(new Vector3(1f, 2f, -10f), camera.transform.position);
 		Assert.Equal(0f, shake.shakeDuration);
+		Player.Run(0.2f);
+		Assert.InRange(Player.MaterialFloat(moving, "_Range"), 0.8f, 1.2f);
 		AssertNoErrors();
 	}
 
