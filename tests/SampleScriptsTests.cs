@@ -5,17 +5,6 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 public class SampleScriptsTests : GameTest {
-	/// <summary>
-	/// A press and release at a screen point, in pixels.
-	/// </summary>
-	static void Press(float x, float y) {
-		Player.pointer = new Vector2(x, y);
-		Player.pointerDown = true;
-		Player.Step();
-		Player.pointerDown = false;
-		Player.Step();
-	}
-
 	static string Scene() {
 		return SceneManager.GetActiveScene().name;
 	}

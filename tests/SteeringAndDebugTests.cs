@@ -28,22 +28,14 @@ public class SteeringAndDebugTests : GameTest {
 		Assert.Equal(new Vector3(5.8f, 4.2f, 0f), finger.transform.position);
 	}
 
-	static void Click(float x, float yFromTop) {
-		Player.pointer = new Vector2(x, Player.screenHeight - yFromTop);
-		Player.pointerDown = true;
-		Player.Step();
-		Player.pointerDown = false;
-		Player.Step();
-	}
-
 	[Fact]
 	public void DebugMenuOpensLevelsAndBackReturnsToIt() {
 		new GameObject("DebugMenu").AddComponent<FPDebugMenu>();
-		Click(50f, 275f);
+		Press(50f, Player.screenHeight - 275f);
 		Assert.Equal("Level05", SceneManager.GetActiveScene().name);
 
 		new GameObject("DebugBack").AddComponent<FPDebugBack>();
-		Click(30f, 85f);
+		Press(30f, Player.screenHeight - 85f);
 		Assert.Equal("DebugLevelSelect", SceneManager.GetActiveScene().name);
 
 		Application.LoadLevel("Level51");

@@ -70,6 +70,17 @@ public abstract class GameTest : IDisposable {
 	}
 
 	/// <summary>
+	/// A press and release at a screen point, in pixels.
+	/// </summary>
+	protected static void Press(float x, float y) {
+		Player.pointer = new Vector2(x, y);
+		Player.pointerDown = true;
+		Player.Step();
+		Player.pointerDown = false;
+		Player.Step();
+	}
+
+	/// <summary>
 	/// A press at the screen's centre that moves sideways by dx pixels, then lifts.
 	/// </summary>
 	protected static void Swipe(float dx) {
