@@ -177,7 +177,7 @@ public class LooksAndDecorationsTests : GameTest {
 
 		Player.Run(0.8f);
 		Assert.False(spawner.shouldSpawn);
-		Assert.Equal(0, spawner.transformSpawnLocation.Cast<Transform>().Count());
+		Assert.Empty(spawner.transformSpawnLocation.Cast<Transform>());
 		Assert.Equal(Mathf.PingPong(Time.time, 0.8f) - 0.4f, menuSpawner.oSprite.transform.position.x, 4);
 		Player.Run(4f);
 		Assert.True(spawner.shouldSpawn);
