@@ -214,6 +214,9 @@ public class FPLevelManager : MonoBehaviour {
 			}else if(activeBalls < 1 && screenTouchlessDuration > 5.0f){
 				isGameEnded = true;
 				break;
+			}else if(IsSpawnEnded() && screenTouchlessDuration > 15.0f && activeBalls < 5){
+	 			isGameEnded = true;
+	 			break;
 			}else if(IsSpawnEnded()){
 				GameObject[] goalsOB = GameObject.FindGameObjectsWithTag("Goal");
 				int goalsActive = goalsOB.Length;
@@ -225,9 +228,6 @@ public class FPLevelManager : MonoBehaviour {
 					isGameEnded = true;
 	 				break;
 	 			}
-			}else if(IsSpawnEnded() && screenTouchlessDuration > 15.0f && activeBalls < 5){
-	 			isGameEnded = true;
-	 			break;
 			}
 			yield return new WaitForSeconds(0.2f);
 		}
@@ -238,7 +238,8 @@ public class FPLevelManager : MonoBehaviour {
 	int ActiveBallsCount() {
 		int activeBallsCount = 0;
 
-		// The ball list is found once and cached, so balls created later are not counted.
+		// The ball list is found at the first end check and cached; RefillSpawner clears it so
+		// the balls of a refill are counted.
 		if (balls == null) {
 			balls = GameObject.FindGameObjectsWithTag ("Ball");
 		}
@@ -302,6 +303,7 @@ public class FPLevelManager : MonoBehaviour {
 			isGameEnded = false;
 			isBallSpawned = false;
 		}
+		balls = null;
 		
 		StartCoroutine(FPCommonUtil.RunTweensWithName("ExitPopUp",0));
 	}

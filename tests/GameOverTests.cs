@@ -1,3 +1,4 @@
+using System.Linq;
 using Priretro.Ads;
 using StandIn;
 using UnityEngine;
@@ -82,6 +83,35 @@ public class GameOverTests : GameTest {
 		Player.Run(1f);
 
 		Assert.True(scene.spawner.currSpawn > 0);
+		AssertNoErrors();
+	}
+
+	[Fact]
+	public void RefillBallsStillRollingWhenSpawningEndsAreWaitedForAndCanWin() {
+		Boot();
+		LevelScene scene = LevelScene.Load("Level21", 2, 20);
+		scene.TouchToStart();
+		scene.RunSpawning();
+		LoseAll(scene);
+		scene.levelManager.GetComponent<FPPopUpEvents>().RefillSpawner();
+
+		Player.pointerDown = true;
+		Player.Run(4.5f);
+		Player.pointerDown = false;
+		Assert.True(scene.spawner.IsSpawnEnded());
+		GameObject[] refill = GameObject.FindGameObjectsWithTag("Ball").OrderBy(ball => !scene.spawned.Contains(ball)).ToArray();
+		Assert.Equal(20, refill.Length);
+		foreach (GameObject ball in refill.Take(12)) {
+			scene.EnterGoal(ball);
+		}
+		Player.Run(1f);
+		foreach (GameObject ball in refill.Skip(12)) {
+			scene.EnterGoal(ball);
+		}
+		Player.Run(2f);
+
+		Assert.False(scene.levelManager.isGameLose);
+		Assert.Equal(FPLevelData.FPStageStatus.Unlocked_Completed, FPSceneManager.GetLevelDataByName("Level21").status);
 		AssertNoErrors();
 	}
 

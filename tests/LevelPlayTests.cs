@@ -48,6 +48,23 @@ public class LevelPlayTests : GameTest {
 	}
 
 	[Fact]
+	public void ABallAtRestOutsideTheGoalEndsTheLevelAfterFifteenSecondsWithoutATouch() {
+		LevelScene scene = StartLevel(2, 2);
+		scene.EnterGoal(scene.spawned[0]);
+		Rigidbody2D resting = scene.spawned[1].GetComponent<Rigidbody2D>();
+		resting.velocity = Vector2.zero;
+		resting.isKinematic = true;
+
+		Player.Run(13f);
+		Assert.False(scene.loseButton.enabled);
+
+		Player.Run(3f);
+		Assert.True(scene.loseButton.enabled);
+		Assert.True(scene.levelManager.isGameLose);
+		AssertNoErrors();
+	}
+
+	[Fact]
 	public void BallsLostToHazardsLoseTheLevel() {
 		LevelScene scene = StartLevel(3, 3);
 
