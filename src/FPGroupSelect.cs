@@ -94,6 +94,7 @@ public class FPGroupSelect : MonoBehaviour {
 			
 			// Marks the first level of the pack as playable, then opens the pack.
 			FPSceneManager.GetLevelDataByIndex(FPSceneManager.GetGroupDatas()[1].indexStart).status = FPLevelData.FPStageStatus.Unlocked_Completed;
+			FPSceneManager.GetLevelDataByIndex(FPSceneManager.GetGroupDatas()[1].indexStart).Save();
 			
 			LoadLevelSelect1();
 		}
@@ -113,6 +114,7 @@ public class FPGroupSelect : MonoBehaviour {
 			FPSceneManager.GetGroupDatas()[2].UpdateStatus();
 			
 			FPSceneManager.GetLevelDataByIndex(FPSceneManager.GetGroupDatas()[2].indexStart).status = FPLevelData.FPStageStatus.Unlocked_Completed;
+			FPSceneManager.GetLevelDataByIndex(FPSceneManager.GetGroupDatas()[2].indexStart).Save();
 			
 			LoadLevelSelect2();
 		}
@@ -132,6 +134,7 @@ public class FPGroupSelect : MonoBehaviour {
 			FPSceneManager.GetGroupDatas()[3].UpdateStatus();
 			
 			FPSceneManager.GetLevelDataByIndex(FPSceneManager.GetGroupDatas()[3].indexStart).status = FPLevelData.FPStageStatus.Unlocked_Completed;
+			FPSceneManager.GetLevelDataByIndex(FPSceneManager.GetGroupDatas()[3].indexStart).Save();
 			
 			LoadLevelSelect3();
 		}
@@ -151,6 +154,7 @@ public class FPGroupSelect : MonoBehaviour {
 			FPSceneManager.GetGroupDatas()[4].UpdateStatus();
 			
 			FPSceneManager.GetLevelDataByIndex(FPSceneManager.GetGroupDatas()[4].indexStart).status = FPLevelData.FPStageStatus.Unlocked_Completed;
+			FPSceneManager.GetLevelDataByIndex(FPSceneManager.GetGroupDatas()[4].indexStart).Save();
 			
 			LoadLevelSelect4();
 		}

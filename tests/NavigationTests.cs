@@ -163,7 +163,7 @@ public class NavigationTests : GameTest {
 	}
 
 	[Fact]
-	public void BuyingAPackTakesItsCoinsUnlocksItAndOpensIt() {
+	public void BuyingAPackTakesItsCoinsUnlocksItAndOpensItAndKeepsTheRestAfterARelaunch() {
 		EnterPackSelect(1200, "Pack2");
 
 		Tap(new Vector2(0, -2));
@@ -173,6 +173,12 @@ public class NavigationTests : GameTest {
 		Assert.Equal((int)FPGroupData.FPGroupStatus.Unlocked, ES2.Load<int>("groupStatus2"));
 		Assert.NotEqual(FPLevelData.FPStageStatus.Locked, FPSceneManager.GetLevelDataByName("Level21").status);
 		AssertNoErrors();
+
+		Relaunch();
+		Boot();
+		Assert.Equal(200, FPProgressManager.singleton.totalCoins);
+		Assert.Equal(200, ES2.Load<int>("totalCoins"));
+		Assert.NotEqual(FPLevelData.FPStageStatus.Locked, FPSceneManager.GetLevelDataByName("Level21").status);
 	}
 
 	[Fact]
