@@ -71,11 +71,9 @@ public class FPAutoAdjust : MonoBehaviour {
             // width.
             resolution.x *= FPCommonUtil.GetScreenScale();
 			var vector = tiledSprite.dimensions;
-			vector.x = resolution.x;
-			var scale = baseSprite.scale;
-			// The extra 35 units make the strip slightly wider than the screen.
-			scale.x = vector.x + 35;
-			tiledSprite.scale = scale;
+			// The extra 35 pixels make the strip slightly wider than the screen.
+			vector.x = resolution.x + 35;
+			tiledSprite.dimensions = vector;
 		} else if (baseSprite) {
 			var vector = (Vector2) baseSprite.scale;
 			vector.x = sizeScreenRes.x;
@@ -89,9 +87,7 @@ public class FPAutoAdjust : MonoBehaviour {
 			var vector = tiledSprite.dimensions;
 			// Tiled sprites take the native height; plain sprites take the current screen height.
 			vector.y = tk2dCamera.Instance.nativeResolutionHeight;
-			var scale = baseSprite.scale;
-			scale.y = vector.y;
-			tiledSprite.scale = scale;
+			tiledSprite.dimensions = vector;
 		} else if (baseSprite) {
 			var vector = (Vector2) baseSprite.scale;
 			vector.y = sizeScreenRes.y;

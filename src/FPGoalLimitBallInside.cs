@@ -61,7 +61,7 @@ public class FPGoalLimitBallInside : MonoBehaviour {
 		
 		
 		// The tutorial has all star scores at 0, no level data and no level manager, so a burst
-		// there would fail on the bonus call.
+		// there gives no bonus.
 		if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "LevelTutorial")
 		{
 			star3score = 0;
@@ -178,7 +178,8 @@ public class FPGoalLimitBallInside : MonoBehaviour {
 			transform.GetComponent<CircleCollider2D>().enabled = false;
 			transform.GetComponent<EdgeCollider2D>().enabled = false;
 			
-			levelManager.bonusCoins(coinBonus);
+			if (levelManager != null)
+				levelManager.bonusCoins(coinBonus);
 
 			PlaySFXGoalBurst();
 			

@@ -42,7 +42,7 @@ public class FPPauseGame : MonoBehaviour {
     }
     
     public void ResumeGame() {
-        TORVONO.FlurryAnalytics.Instance.EndTimedEvent ("Level " + SceneManager.GetActiveScene ().name + " Unpaused", null);
+        TORVONO.FlurryAnalytics.Instance.EndTimedEvent ("Level " + SceneManager.GetActiveScene ().name + " Paused", null);
         levelManager.isGamePaused = false;
         if (tweensExitPause == null) {
             tweensExitPause = HOTween.GetTweensById ("ExitPause", true);

@@ -313,7 +313,7 @@ public class FPSceneManager : SingletonMonoBehaviour<FPSceneManager> {
 		float deltaDuration = duration - delta;
 		
 		// Example: a load of 0.2 s gives a further 0.3 s wait with the default 0.5 s duration.
-		if (duration > 0.0f)
+		if (deltaDuration > 0.0f)
 		{
 			yield return new WaitForSeconds(deltaDuration); // wait for few seconds to allow the animation to complete.
 		}

@@ -66,6 +66,7 @@ public class FPScreenMain : MonoBehaviour {
 		if (pressedButton) {
 			return;
 		}
+		pressedButton = true;
 		
 		FPSceneManager.TransitionToLevel("MainInvitepage");
 	}

@@ -186,7 +186,7 @@ public class FPSpriteButton : MonoBehaviour {
 		{		
 			if(originalScale.x == 999)
 				originalScale = sprite.scale;
-			Vector3 newScale = sprite.scale * 1.2f;
+			Vector3 newScale = originalScale * 1.2f;
 
 
 			HOTween.To(sprite, animationDuration, "scale", newScale);

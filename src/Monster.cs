@@ -10,6 +10,12 @@ public class Monster : MonoBehaviour
 		EasyTouch.On_TouchStart += On_TouchStart;
     }
 
+    // -------------------------------------------
+    void OnDisable()
+    {
+		EasyTouch.On_TouchStart -= On_TouchStart;
+    }
+
 
     // -------------------------------------------
     // Event handler on TouchStart Event

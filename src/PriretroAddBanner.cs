@@ -29,7 +29,7 @@ public class PriretroAddBanner : MonoBehaviour {
 
             if (Priretro.Ads.AdsController.instance.PurchasedNoAds || SingletonMonoBehaviour<FPProgressManager>.singleton.removeAds)
             {
-                // isHidden keeps the controller's HideBanner from being called more than once.
+                // isHidden keeps the controller's HideBanner from running again until ShowBanner.
                 if(!isHidden){
                     isHidden = true;
 					Priretro.Ads.AdsController.instance.HideBanner();
@@ -61,7 +61,6 @@ public class PriretroAddBanner : MonoBehaviour {
                 if(showBannerOnStart){
 					Debug.Log("Showing banner 0 ++++++++++++++++++++++++++++++++++");
                     ShowBanner();
-                    showed = false;
                 }
                     
             }
@@ -73,6 +72,7 @@ public class PriretroAddBanner : MonoBehaviour {
         if (Priretro.Ads.AdsController.instance != null && !showed)
         {
 			showed = true;
+			isHidden = false;
 			Debug.Log("Showing banner 1 ++++++++++++++++++++++++++++++++++");
             Priretro.Ads.AdsController.instance.ShowBannerBottom();
         }

@@ -50,6 +50,11 @@ public class LevelMenuTests : GameTest {
 
 		Assert.Equal(1f, Time.timeScale);
 		Assert.True(scene.pauseButton.enabled);
+
+		scene.menu.ShowAdBanner();
+		Assert.True(Player.bannerShowing);
+		scene.menu.HideAdBanner();
+		Assert.False(Player.bannerShowing);
 		AssertNoErrors();
 	}
 

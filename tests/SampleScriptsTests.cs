@@ -28,7 +28,8 @@ public class SampleScriptsTests : GameTest {
 	public void MonsterSwapsATouchedObjectForOneEnemyAtTheTop() {
 		Make<Camera>("Camera", "MainCamera");
 		GameObject target = Make<CircleCollider2D>("Target").gameObject;
-		Make<Monster>("Monster").enemy = Player.Prefab("Enemy");
+		Monster monster = Make<Monster>("Monster");
+		monster.enemy = Player.Prefab("Enemy");
 		Press(5f, 5f);
 		Assert.True(target != null);
 		Assert.Null(GameObject.Find("Enemy(Clone)"));
@@ -38,6 +39,15 @@ public class SampleScriptsTests : GameTest {
 		Transform enemy = Assert.Single(Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>(), t => t.name == "Enemy(Clone)");
 		Assert.Equal(5f, enemy.position.y, 3);
 		Assert.InRange(enemy.position.x, -3.34f, 3.34f);
+
+		GameObject second = Make<CircleCollider2D>("Second").gameObject;
+		monster.enabled = false;
+		Press(320f, 480f);
+		Assert.True(second != null);
+		monster.enabled = true;
+		Press(320f, 480f);
+		Assert.True(second == null);
+		Assert.Equal(2, Object.FindObjectsOfType(typeof(Transform)).Count(t => t.name == "Enemy(Clone)"));
 		AssertNoErrors();
 	}
 

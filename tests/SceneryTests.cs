@@ -114,7 +114,8 @@ public class SceneryTests : GameTest {
 		scene.gameObject.SetActive(true);
 		Player.Step();
 
-		Assert.Equal(new Vector3(675f, 960f, 1f), tiled.scale);
+		Assert.Equal(new Vector2(675f, 960f), tiled.dimensions);
+		Assert.Equal(new Vector3(1f, 1f, 1f), tiled.scale);
 		Assert.Equal(new Vector3(160f, 0f, 0f), strip.transform.position);
 		Assert.Equal(6.4f, plain.scale.x, 3);
 		Assert.Equal(9.6f, plain.scale.y, 3);

@@ -87,6 +87,34 @@ public class TutorialTests : GameTest {
 	}
 
 	[Fact]
+	public void AGoalFilledInTheTutorialBurstsWithNoLevelManager() {
+		Boot();
+		SceneManager.LoadScene("LevelTutorial");
+		Player.Step();
+		GameObject goalObject = new GameObject("Goal");
+		goalObject.SetActive(false);
+		FPGoalLimitBallInside goal = goalObject.AddComponent<FPGoalLimitBallInside>();
+		goal.useDefaultBallsCount = goal.explodeOnMax = false;
+		goal.maxBalls = 3;
+		goal.textLeft = goalObject.AddComponent<tk2dTextMesh>();
+		goalObject.AddComponent<CircleCollider2D>();
+		goalObject.AddComponent<EdgeCollider2D>();
+		goalObject.AddComponent<tk2dSpriteAnimator>();
+		goalObject.AddComponent<MeshRenderer>();
+		goalObject.SetActive(true);
+		Player.Step();
+
+		for (int i = 0; i < 3; i++) {
+			goal.OnBallEnter(new GameObject("Ball").AddComponent<CircleCollider2D>().transform);
+		}
+		Player.Step();
+
+		Assert.True(Logged("PlaySFX goalBurst"));
+		Assert.False(goalObject.GetComponent<MeshRenderer>().enabled);
+		AssertNoErrors();
+	}
+
+	[Fact]
 	public void LevelTutorialSpriteHoldsTheIntroUntilATouchAfterItFadesIn() {
 		Boot();
 		LevelScene scene = null;
