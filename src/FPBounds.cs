@@ -28,7 +28,7 @@ public class FPBounds : MonoBehaviour {
 			tk2dCamera.Instance.ScreenExtents.width,
 			tk2dCamera.Instance.ScreenExtents.height
 			);
-		var boundSize = (Vector2) spriteBound.GetBounds().size;
+		var boundSize = spriteBound.GetBounds().size;
 
 		// top bottom bounds
 		var scaleTopBtmBound = new Vector3(screenSize.x / boundSize.x, 1, 1);

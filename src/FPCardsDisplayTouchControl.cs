@@ -156,7 +156,7 @@ public class FPCardsDisplayTouchControl : MonoBehaviour {
 		
 		if (targetIndex >= 0 && targetIndex < displayCards.Count)
 		{
-			displayCards[(int)targetIndex].Show();
+			displayCards[targetIndex].Show();
 		}
 		
 		// The index changes at once, while the tween is still running.
@@ -186,7 +186,7 @@ public class FPCardsDisplayTouchControl : MonoBehaviour {
 		
 		if (targetIndex >= 0 && targetIndex < displayCards.Count)
 		{
-			displayCards[(int)targetIndex].Show();
+			displayCards[targetIndex].Show();
 		}
 		
 		currentCardIndex = targetIndex;

@@ -168,7 +168,7 @@ public class FPMenu : BaseBehavior {
 		
 		if (IsLevelLastInPack()) {
 			int groupId = levelData.group;
-			string groupName = "Pack" + ((int)(groupId + 1));
+			string groupName = "Pack" + (groupId + 1);
 
 			FPProgressManager.singleton.HideAdBanner();
 			adBannerScript.HideBanner();
@@ -336,7 +336,7 @@ public class FPMenu : BaseBehavior {
 
 		if (IsLevelLastInPack()) {
 			int groupId = levelData.group;
-			string groupName = "Pack" + ((int)(groupId + 1));
+			string groupName = "Pack" + (groupId + 1);
 
 			FPProgressManager.singleton.HideAdBanner();
 			adBannerScript.HideBanner();

@@ -380,7 +380,7 @@ public class FPProgressManager : SingletonMonoBehaviour<FPProgressManager> {
 			return string.Empty;
 		}
 		
-		string lang = (string) ES2.Load<string>("prefLang");
+		string lang = ES2.Load<string>("prefLang");
 		
 		return lang;
 	}

@@ -103,7 +103,7 @@ public class FPSpawnBalls : MonoBehaviour {
 			
 			currSpawn ++;
 			
-			maskProgress.SetProgress( (float) currSpawn/  (float) maxSpawn);
+			maskProgress.SetProgress( (float) currSpawn/  maxSpawn);
 			
 			if (sfxSpawn != null) {
 			    SoundManager.PlaySFX(sfxSpawn, 0.35f);

@@ -8,7 +8,7 @@ namespace FullInspector {
     /// </summary>
     public class JsonNetSerializer : BaseSerializer {
         internal override string Serialize(MemberInfo storageType, object value) {
-            return JsonConvert.SerializeObject(value, GetStorageType(storageType), (JsonSerializerSettings)null);
+            return JsonConvert.SerializeObject(value, GetStorageType(storageType), null);
         }
 
         internal override object Deserialize(MemberInfo storageType, string serializedState) {
