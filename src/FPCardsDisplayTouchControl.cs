@@ -169,10 +169,8 @@ public class FPCardsDisplayTouchControl : MonoBehaviour {
 	/// Jumps straight to a card, taking 0.6 s per card crossed: from 0 to 2 it takes 1.2 s. When
 	/// the index equals the current card the duration is 0.
 	/// </summary>
-	private void SwipeToIndex(int index)
+	private void SwipeToIndex(int targetIndex)
 	{
-		int targetIndex = index;
-		
 		int indexRange = (targetIndex - currentCardIndex);
 		if (indexRange < 0) indexRange *= -1;
 		

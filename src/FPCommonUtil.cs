@@ -52,12 +52,9 @@ public class FPCommonUtil : ScriptableObject {
 	{
 		yield return new WaitForSeconds(delay);
 		
-		List<IHOTweenComponent> tweens = null;
-		
-		tweens = HOTween.GetTweensById(name, true);
+		List<IHOTweenComponent> tweens = HOTween.GetTweensById(name, true);
 		for(int i = 0; i < tweens.Count; i++)
 		{
-			IHOTweenComponent o = tweens[i];
 			tweens[i].Restart();
 			tweens[i].Play();
 		}
@@ -111,7 +108,6 @@ public class FPCommonUtil : ScriptableObject {
 		{
 			   if (HexString.Length >= i + 2)
 			   {
-					string test = HexString.Substring(i, 2);
 					NewString += Convert.ToChar(Convert.ToUInt32(HexString.Substring(i, 2), 16)).ToString();
 			   }
 	 

@@ -17,9 +17,6 @@ public class FPFingerAdjustSize : MonoBehaviour {
 	// Use this for initialization
 	private void Start () {
 		
-		tk2dCamera camera = tk2dCamera.Instance;
-			float nativeUnitSize = (camera.nativeResolutionHeight/camera.TargetResolution.y);
-		
 		dpi = GetDeviceDPI();
 		
 		pixelSize = touchSizeInch * GetDeviceDPI();

@@ -82,8 +82,6 @@ public class FPMenu : BaseBehavior {
 
 		adBannerScript = adBanner.GetComponent<PriretroAddBanner>();
 
-		GameObject goMenu = GameObject.FindGameObjectWithTag("Menu");
-
 		string activeSceneName = SceneManager.GetActiveScene().name;
 		if (levelManager != null) {
 			levelIndex = FPSceneManager.GetLevelIndex(activeSceneName);

@@ -36,7 +36,6 @@ public class FPMovingTileVel : MonoBehaviour {
 	
 	void FixedUpdate () {
 		float distance = Vector3.Distance (movingTile.position, targetPoint);
-		float times = (speed * Time.deltaTime) / distance;
 		
 		// If the body passes more than 0.05 units in one physics step, the swap never fires and
 		// the tile keeps going.

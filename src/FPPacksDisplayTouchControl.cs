@@ -139,9 +139,7 @@ public class FPPacksDisplayTouchControl : MonoBehaviour {
 		currentPackIndex = targetIndex;
 	}
 	
-	private void SwipeToIndex(int index) {
-		int targetIndex = index;
-
+	private void SwipeToIndex(int targetIndex) {
 		int distance = targetIndex - currentPackIndex;
 		if (distance < 0) {
 			distance *= -1;

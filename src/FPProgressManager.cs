@@ -135,9 +135,7 @@ public class FPProgressManager : SingletonMonoBehaviour<FPProgressManager> {
 		
 		double timeDelta = now - lastPromptTime;
 		
-		double secs = timeDelta;
-		
-		if (secs > 24 * 60 * 60) {
+		if (timeDelta > 24 * 60 * 60) {
 			SingletonMonoBehaviour<FPProgressManager>.singleton.didSayYes = true;
 			return true;			
 		}

@@ -17,8 +17,7 @@ public class FPScreenMain : MonoBehaviour {
 	void Start () {
 
 
-		var flurryAnalytics = SingletonCrossSceneAutoCreate<FlurryAnalytics>.Instance;
-            flurryAnalytics.LogEvent("Entered Main Screen");
+		SingletonCrossSceneAutoCreate<FlurryAnalytics>.Instance.LogEvent("Entered Main Screen");
 		
 		if (! hasReloadOnce) {
 			hasReloadOnce = true;

@@ -23,8 +23,7 @@ public class FPScreenSelectLevel : MonoBehaviour {
 		
 			FPProgressManager.singleton.ShowAdBannerBtm();
 
-			var flurryAnalytics = SingletonCrossSceneAutoCreate<FlurryAnalytics>.Instance;
-				flurryAnalytics.LogEvent("Entered " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + " Screen");
+			SingletonCrossSceneAutoCreate<FlurryAnalytics>.Instance.LogEvent("Entered " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + " Screen");
 	}
 	
 	
