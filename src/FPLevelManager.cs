@@ -364,7 +364,7 @@ public class FPLevelManager : MonoBehaviour {
 	}
 	
 	public void BallDidHitStar() {
-		CollectedCoins += 10;
+		CollectedCoins += FPProgressManager.singleton.coinValue;
 
 		PlaySFXBallHitStar();
 	}

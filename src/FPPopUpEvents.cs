@@ -37,13 +37,13 @@ public class FPPopUpEvents : MonoBehaviour {
 		myRewardVideoListener = delegate(string adState, string tag) {
 			if (adState.Equals ("incentivized_result_complete")) {
 
-				if (tag == "ReviveRewardedVideo") {
+				if (tag == AdsController.TagReviveVideo) {
 					FlurryAnalytics.Instance.LogEvent ("Watched full video for refill");
 					StartCoroutine (FPCommonUtil.RunTweensWithName ("ExitPopUp", 0f));
 					levelManager.passPopUp = true;
 
 					levelManager.RefillSpawner ();
-				} else if (tag == "CoinsRewardedVideo") {
+				} else if (tag == AdsController.TagGiveCoins) {
 					FlurryAnalytics.Instance.LogEvent ("Watched full video for 50 coins");
 					GameObject textInGame = GameObject.FindGameObjectWithTag ("TextScoreInGame");
 					// Coins are saved before the label is set, so it shows the new total, e.g. 120
