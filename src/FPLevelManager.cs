@@ -158,7 +158,7 @@ public class FPLevelManager : MonoBehaviour {
 		if (IsSpawnEnded() && !isGameEnded && !isCheckingGameEnded) {
 			isCheckingGameEnded = true;
 
-			StartCoroutine(CheckIfGameEnded2());
+			StartCoroutine(CheckIfGameEnded());
 		}
 
 		CheckIfTouching();
@@ -202,7 +202,7 @@ public class FPLevelManager : MonoBehaviour {
 
 
 	//GAME ENDS THE MOMENT ALL GOALS ARE FILLED. CHECKS FOR # OF BALLS IN SCENE IF THERE ARE LESS THAN 1 && THE TIMER HAS RUN UP ALREADY.
-	IEnumerator CheckIfGameEnded2() {
+	IEnumerator CheckIfGameEnded() {
 		// A win or loss is only shown after this loop ends, one check every 0.2 seconds.
 		while (!isGameEnded) {
 

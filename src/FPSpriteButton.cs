@@ -29,7 +29,7 @@ public class FPSpriteButton : MonoBehaviour {
 	public bool targetIsScript = false;
 	bool buttonTouchedDownInside = false;
 	float timeStart = 0;
-	float timeStart2=0;
+	float timeShrinkStart=0;
 	AudioClip clickClip;
 	
 	// Use this for initialization
@@ -166,11 +166,11 @@ public class FPSpriteButton : MonoBehaviour {
 	IEnumerator OnButtonTouchStart()
 	{
 		
-		// timeStart2 stays zero until the first release. After that, wait for the shrink to finish
-		// plus 0.05 s: a release 0.02 s ago with 0.04 s tweens waits 0.07 s.
-		if(timeStart2 != 0)
+		// timeShrinkStart stays zero until the first release. After that, wait for the shrink to
+		// finish plus 0.05 s: a release 0.02 s ago with 0.04 s tweens waits 0.07 s.
+		if(timeShrinkStart != 0)
 		{
-			float deltaTime = Time.realtimeSinceStartup - timeStart2;
+			float deltaTime = Time.realtimeSinceStartup - timeShrinkStart;
 			yield return new WaitForSeconds( animationDuration - deltaTime + 0.05f);
 		}
 		timeStart = Time.realtimeSinceStartup;
@@ -220,7 +220,7 @@ public class FPSpriteButton : MonoBehaviour {
 		}
 		
 		yield return new WaitForSeconds( animationDuration - deltaTime + 0.05f);
-		timeStart2 = Time.realtimeSinceStartup;
+		timeShrinkStart = Time.realtimeSinceStartup;
 		if(useAltMethod)
 		{
 			HOTween.To(childSprites, animationDuration, "localScale", new Vector3(originalScale.x, originalScale.y, childSprites.localScale.z));
